@@ -21,12 +21,12 @@ namespace Celeste.Mod.RoomNames {
             Instance = this;
         }
 
-        private void showNameTooltip(string levelInd, LevelData levelData) {
+        private void showNameTooltip(string levelKey, LevelData levelData) {
             var roomName = levelData.Name;
 
-            if (names.ContainsKey(levelInd)) {
-                if (names[levelInd].ContainsKey(roomName)) {
-                    var name = names[levelInd][roomName];
+            if (names.ContainsKey(levelKey)) {
+                if (names[levelKey].ContainsKey(roomName)) {
+                    var name = names[levelKey][roomName];
                     TooltipBottomRight.Show(name);
                 }
             }
@@ -40,11 +40,11 @@ namespace Celeste.Mod.RoomNames {
             return level + side;
         }
 
-        private void addRoomName(Level level, LevelData next, Microsoft.Xna.Framework.Vector2 direction) {
+        private void onTransitionTo(Level level, LevelData next, Microsoft.Xna.Framework.Vector2 direction) {
             // Read on every transition, so toggling the setting applies without reloading.
             if (Settings.Enabled) {
-                var levelInd = toLevelKey(level.Session.Area.GetRelativeIndex(), level.Session.Area.Mode.ToString());
-                showNameTooltip(levelInd, next);
+                var levelKey = toLevelKey(level.Session.Area.GetRelativeIndex(), level.Session.Area.Mode.ToString());
+                showNameTooltip(levelKey, next);
             }
         }
 
@@ -75,11 +75,11 @@ namespace Celeste.Mod.RoomNames {
             }
 
             // Subscribed only after parsing succeeds, so a bad file leaves no handler attached.
-            Everest.Events.Level.OnTransitionTo += addRoomName;
+            Everest.Events.Level.OnTransitionTo += onTransitionTo;
         }
 
         public override void Unload() {
-            Everest.Events.Level.OnTransitionTo -= addRoomName;
+            Everest.Events.Level.OnTransitionTo -= onTransitionTo;
 
         }
     }
