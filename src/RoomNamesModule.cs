@@ -54,20 +54,20 @@ namespace Celeste.Mod.RoomNames {
             // With no resolver, no external DTD or entities are fetched.
             doc.XmlResolver = null;
             doc.Load("names.xml");
-            var nod = doc["names"];
+            var root = doc["names"];
 
             // Each child of the root, comments included, must carry "id" and "side". The id must
             // parse as an integer, or loading throws.
-            foreach (System.Xml.XmlNode lev in nod) {
-                var level = int.Parse(lev.Attributes["id"].InnerText);
-                var side = lev.Attributes["side"].InnerText;
+            foreach (System.Xml.XmlNode levelNode in root) {
+                var level = int.Parse(levelNode.Attributes["id"].InnerText);
+                var side = levelNode.Attributes["side"].InnerText;
 
                 var key = toLevelKey(level, side);
 
                 // A repeated chapter and side pair, or a repeated room id within one, throws here.
                 names.Add(key, new Dictionary<string, string>());
 
-                foreach (System.Xml.XmlNode room in lev) {
+                foreach (System.Xml.XmlNode room in levelNode) {
                     var name = room.Attributes["id"].InnerText;
 
                     names[key].Add(name, room.Attributes["name"].InnerText);
