@@ -26,8 +26,7 @@ namespace Celeste.Mod.RoomNames {
 
             if (names.ContainsKey(levelKey)) {
                 if (names[levelKey].ContainsKey(roomName)) {
-                    var name = names[levelKey][roomName];
-                    TooltipBottomRight.Show(name);
+                    TooltipBottomRight.Show(names[levelKey][roomName]);
                 }
             }
         }
@@ -68,9 +67,7 @@ namespace Celeste.Mod.RoomNames {
                 names.Add(key, new Dictionary<string, string>());
 
                 foreach (System.Xml.XmlNode room in levelNode) {
-                    var name = room.Attributes["id"].InnerText;
-
-                    names[key].Add(name, room.Attributes["name"].InnerText);
+                    names[key].Add(room.Attributes["id"].InnerText, room.Attributes["name"].InnerText);
                 }
             }
 
